@@ -262,7 +262,7 @@ namespace Talnonex.GUILibrary
         /// <summary>
         /// Only the three export pages are known here; any other OptionPage value throws.
         /// </summary>
-        private Options.GUIOptions CreatePage(OptionPage page)
+        internal static Options.GUIOptions CreatePage(OptionPage page)
         {
             switch (page)
             {
@@ -497,6 +497,7 @@ namespace Talnonex.GUILibrary
                 }
                 SaveSelectedTab(tabControlOptions.SelectedTab.Name, false);
             }
+            this.DialogResult = DialogResult.OK;
             this.Close();
         }
 

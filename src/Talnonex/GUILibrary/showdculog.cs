@@ -231,6 +231,7 @@ namespace Talnonex.GUILibrary
             this.dataGridShowResults.MouseClick += new System.Windows.Forms.MouseEventHandler(this.dataGridShowResults_MouseClick);
             this.dataGridShowResults.MouseUp += new System.Windows.Forms.MouseEventHandler(this.dataGridShowResults_MouseUp);
             this.dataGridShowResults.MouseDown += new System.Windows.Forms.MouseEventHandler(this.dataGridShowResults_MouseDown);
+            this.dataGridShowResults.MouseMove += new System.Windows.Forms.MouseEventHandler(this.dataGridShowResults_MouseMove);
             // 
             // groupBox1
             // 
