@@ -420,6 +420,7 @@ namespace Talnonex.Windows.Forms
 					}
 				}
 			}
+			reader.Close();
 		}
 
 		/// <summary>
