@@ -11,12 +11,13 @@ namespace GUILibrary.Tests
 {
     public class FileOpenDialogTests : TestBase, System.IDisposable
     {
+        private readonly string storage;
         private readonly AMFileOpenDialog dialog;
         private readonly ListView list;
 
         public FileOpenDialogTests()
         {
-            MakeStorage();
+            storage = MakeStorage();
             Registry.SetValue(@"HKEY_CURRENT_USER\Software\Talnonex\CAD", "StorageDevice", "DISK1");
             Registry.SetValue(@"HKEY_CURRENT_USER\Software\Talnonex\CAD", "StorageArea", "AREA1");
             dialog = new AMFileOpenDialog();
@@ -40,6 +41,7 @@ namespace GUILibrary.Tests
             Assert.Equal(new[] { "BACK", "FRONT" }, Names());
             Assert.Equal("2 item(s)", Status());
             Assert.Equal(new[] { "BACK", "24", "20" }, list.Items[0].SubItems.Cast<ListViewItem.ListViewSubItem>().Take(3).Select(s => s.Text));
+            Assert.Equal(string.Format("{0:u}", System.IO.File.GetLastWriteTimeUtc(System.IO.Path.Combine(storage, "disk/DISK1/AREA1/BACK.20"))), list.Items[0].SubItems[3].Text);
             Assert.Equal(9, list.Columns.Count);
 
             Find<ToolStrip>(dialog, "toolStrip").Items["toolStripButtonFolderUp"].PerformClick();

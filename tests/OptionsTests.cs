@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -64,12 +65,7 @@ namespace GUILibrary.Tests
         [Fact]
         public void OneExportPageIsShownForItsType()
         {
-            string[] tabs = null;
-            OnNextDialog(dialog =>
-            {
-                tabs = Find<System.Windows.Forms.TabControl>(dialog, "tabControlOptions").TabPages.Cast<TabPage>().Select(p => p.Text).ToArray();
-                Find<Button>(dialog, "buttonOK").PerformClick();
-            });
+            List<string> tabs = TabsOfNextDialog("buttonOK");
             Assert.Equal(DialogResult.OK, new GUI_Library().DisplayOptionsForExportType((int)OptionPage.DXF_OUT_Export));
             Assert.Equal(new[] { "DXF" }, tabs);
         }
@@ -125,12 +121,7 @@ namespace GUILibrary.Tests
         [Fact]
         public void ConverterOptionsShowThePageOfThatName()
         {
-            string[] tabs = null;
-            OnNextDialog(dialog =>
-            {
-                tabs = Find<System.Windows.Forms.TabControl>(dialog, "tabControlOptions").TabPages.Cast<TabPage>().Select(p => p.Text).ToArray();
-                Find<Button>(dialog, "buttonCancel").PerformClick();
-            });
+            List<string> tabs = TabsOfNextDialog("buttonCancel");
             Assert.Equal(DialogResult.Cancel, new GUI_Library().DisplayOptionsForConverter("IGES_Export"));
             Assert.Equal(new[] { "IGES" }, tabs);
             Assert.Equal(DialogResult.None, new GUI_Library().DisplayOptionsForConverter("PDF_Export"));
@@ -146,6 +137,21 @@ namespace GUILibrary.Tests
             Assert.Equal("1.5", RegistryValue(@"Conversion\Options\DXF_OUT_Export", "PieceCharSize"));
             Assert.Equal("Inches", RegistryValue(@"Conversion\Options\DXF_OUT_Export", "PieceNotation"));
             Assert.Equal("DISK1:AREA1", RegistryValue(@"Conversion\Design\Export\StandardDXF", "PiecePlotParamStorage"));
+        }
+
+        /// <summary>
+        /// The tab texts of the next options dialog, filled when it has opened and the button has
+        /// closed it.
+        /// </summary>
+        private static List<string> TabsOfNextDialog(string button)
+        {
+            List<string> tabs = new List<string>();
+            OnNextDialog(dialog =>
+            {
+                tabs.AddRange(Find<System.Windows.Forms.TabControl>(dialog, "tabControlOptions").TabPages.Cast<TabPage>().Select(p => p.Text));
+                Find<Button>(dialog, button).PerformClick();
+            });
+            return tabs;
         }
 
         private class ThrowingPlugin : ImportPluginBase

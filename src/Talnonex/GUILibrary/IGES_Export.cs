@@ -10,14 +10,6 @@ namespace Talnonex.GUILibrary
     {
         private Button RestoreDefaults;
 
-        public override Options.GUIOptions Export
-        {
-            get
-            {
-                return this;
-            }
-        }
-
         public IGES_Export()
             : base("IGES_Export")
         {
