@@ -112,9 +112,10 @@ namespace ExampleHost
             foreach (LogItem item in log.Items)
             {
                 records.Add(new _NET_LogItem { itemType = (int)item.ItemType, supposedToSave = item.SupposedToSave ? 1 : 0, saved = item.Saved ? 1 : 0,
-                                               text = item.Name, fullPath = item.FullPath, destination = item.Destination, filter = item.Filter });
+                                               text = Marshal.StringToHGlobalUni(item.Name), fullPath = Marshal.StringToHGlobalUni(item.FullPath),
+                                               destination = Marshal.StringToHGlobalUni(item.Destination), filter = Marshal.StringToHGlobalUni(item.Filter) });
                 foreach (LogMessage message in item.Messages)
-                    records.Add(new _NET_LogItem { itemType = (int)ItemTypes.FromBackLogMessage, messageType = (int)message.Type, text = message.Text });
+                    records.Add(new _NET_LogItem { itemType = (int)ItemTypes.FromBackLogMessage, messageType = (int)message.Type, text = Marshal.StringToHGlobalUni(message.Text) });
             }
             int size = Marshal.SizeOf(typeof(_NET_LogItem));
             _NET_LogReport logReport = new _NET_LogReport { logItems = Marshal.AllocHGlobal(size * records.Count), itemCount = records.Count };

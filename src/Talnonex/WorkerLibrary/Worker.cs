@@ -98,19 +98,19 @@ namespace Talnonex.WorkerLibrary
 
     /// <summary>
     /// A record of a log in memory: an item, or with itemType FromBackLogMessage a message of
-    /// the item before it.
+    /// the item before it. The texts are pointers to Unicode strings (or zero).
     /// </summary>
-    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+    [StructLayout(LayoutKind.Sequential)]
     public struct _NET_LogItem
     {
         public int itemType;
         public int messageType;
         public int supposedToSave;
         public int saved;
-        public string text;
-        public string fullPath;
-        public string destination;
-        public string filter;
+        public IntPtr text;
+        public IntPtr fullPath;
+        public IntPtr destination;
+        public IntPtr filter;
     }
 
     public static class Worker
@@ -147,9 +147,10 @@ namespace Talnonex.WorkerLibrary
             {
                 _NET_LogItem record = (_NET_LogItem)Marshal.PtrToStructure(logItems + i * Marshal.SizeOf(typeof(_NET_LogItem)), typeof(_NET_LogItem));
                 if (record.itemType == (int)ItemTypes.FromBackLogMessage)
-                    report.AddMessage((MessageTypes)record.messageType, record.text);
+                    report.AddMessage((MessageTypes)record.messageType, Marshal.PtrToStringUni(record.text));
                 else
-                    report.AddItem((ItemTypes)record.itemType, record.text, record.supposedToSave != 0, record.saved != 0, record.fullPath, record.destination, record.filter);
+                    report.AddItem((ItemTypes)record.itemType, Marshal.PtrToStringUni(record.text), record.supposedToSave != 0, record.saved != 0,
+                                   Marshal.PtrToStringUni(record.fullPath), Marshal.PtrToStringUni(record.destination), Marshal.PtrToStringUni(record.filter));
             }
             report.Refresh();
             GetLogData(new _NETLogReport(report), table, filterText, parentID, parentNode, showMessages, level, ConvertDirection.cdImport);
