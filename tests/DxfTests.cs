@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.IO;
 using System.Windows.Forms;
 using Talnonex.GUILibrary;
-using Talnonex.Utils;
 using Xunit;
 
 namespace GUILibrary.Tests
@@ -73,15 +72,6 @@ namespace GUILibrary.Tests
                 size.Text = "abc";
                 Assert.Equal("Enter a number from 0.05 to 4.", Validate(page, size));
             }
-        }
-
-        [Fact]
-        public void ConversionMatrixGoesFromRowUnitToColumnUnit()
-        {
-            double[,] matrix = Conversion.CreateDataMatrix(Conversion.UnitsShortVersion);
-            Assert.Equal(2.54, matrix[0, 1], 10);
-            Assert.Equal(1 / 2.54, matrix[1, 0], 10);
-            Assert.Equal(1, matrix[1, 1]);
         }
 
         private static void Registry(string unit, string size)

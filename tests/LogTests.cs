@@ -68,13 +68,20 @@ namespace GUILibrary.Tests
         }
 
         [Fact]
-        public void AResultTableIsShownAsGiven()
+        public void AResultTableIsShownAsGivenInTheWindowsLastPlace()
         {
             using (ShowDCULog form = new ShowDCULog(Table(Report)))
             {
                 form.Show();
                 Assert.Equal(new[] { "FRONT Yes 0 1", "BACK No 1 1", "SHIRT Yes 0 0", "MARKER1  0 0" }, VisibleRows(form));
                 Assert.Equal("1", Find<Label>(form, "labelModelsTotal").Text);
+                form.Bounds = new Rectangle(40, 50, 700, 500);
+                form.Close();
+            }
+            using (ShowDCULog form = new ShowDCULog(Table(Report)))
+            {
+                form.Show();
+                Assert.Equal(new Rectangle(40, 50, 700, 500), form.Bounds);
             }
         }
 
