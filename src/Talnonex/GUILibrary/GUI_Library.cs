@@ -75,6 +75,7 @@ namespace Talnonex.GUILibrary
         {
             string clients = RegistryWorker.GetRegistryStringValue(RemoteClientsRegistryFolder, "Clients") ?? string.Empty;
             string from = RegistryWorker.GetRegistryStringValue(RemoteClientsRegistryFolder, "From") ?? Environment.UserName + "@" + Environment.MachineName;
+            string[] files = fileList.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
             using (SmtpClient smtp = new SmtpClient(RegistryWorker.GetRegistryStringValue(RemoteClientsRegistryFolder, "SmtpHost"),
                                                     int.Parse(RegistryWorker.GetRegistryStringValue(RemoteClientsRegistryFolder, "SmtpPort") ?? "25")))
             {
@@ -82,7 +83,7 @@ namespace Talnonex.GUILibrary
                 {
                     using (MailMessage message = new MailMessage(from, client.Trim(), subject, string.Empty))
                     {
-                        foreach (string file in fileList.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+                        foreach (string file in files)
                             message.Attachments.Add(new Attachment(file.Trim()));
                         smtp.Send(message);
                     }

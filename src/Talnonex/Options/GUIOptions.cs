@@ -78,9 +78,10 @@ namespace Talnonex.Options
 
         public void SaveChanges()
         {
-            foreach (KeyValuePair<string, string> value in GetValues())
+            Dictionary<string, string> values = GetValues();
+            foreach (KeyValuePair<string, string> value in values)
                 RegistryWorker.SetRegistryStringValue(m_RegistryPath, value.Key, value.Value, true);
-            m_ReadValues = GetValues();
+            m_ReadValues = values;
             if (TransformValues != null)
                 TransformValues();
         }
