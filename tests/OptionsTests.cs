@@ -124,7 +124,9 @@ namespace GUILibrary.Tests
             List<string> tabs = TabsOfNextDialog("buttonCancel");
             Assert.Equal(DialogResult.Cancel, new GUI_Library().DisplayOptionsForConverter("IGES_Export"));
             Assert.Equal(new[] { "IGES" }, tabs);
-            Assert.Equal(DialogResult.None, new GUI_Library().DisplayOptionsForConverter("PDF_Export"));
+            using (OnNextDialog(dialog => dialog.Close()))
+                foreach (string name in new[] { "PDF_Export", "2" })
+                    Assert.Equal(DialogResult.None, new GUI_Library().DisplayOptionsForConverter(name));
         }
 
         [Fact]

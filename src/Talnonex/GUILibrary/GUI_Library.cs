@@ -26,7 +26,7 @@ namespace Talnonex.GUILibrary
         public DialogResult DisplayOptionsForConverter(string name)
         {
             OptionPage page;
-            if (!Enum.TryParse(name, out page))
+            if (!Enum.IsDefined(typeof(OptionPage), name) || !Enum.TryParse(name, out page))
                 return DialogResult.None;
             return DisplayOptionsForExportType((int)page);
         }
