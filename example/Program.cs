@@ -43,7 +43,7 @@ namespace ExampleHost
                 case "open-dialog":
                     using (AMFileOpenDialog dialog = new AMFileOpenDialog())
                     {
-                        Console.WriteLine("{0}: device {1}, area {2}", dialog.ShowDialog(), dialog.StorageDevice, dialog.StorageArea);
+                        Console.WriteLine("{0}: device {1}, area {2}, item {3}", dialog.ShowDialog(), dialog.StorageDevice, dialog.StorageArea, dialog.ItemName);
                     }
                     break;
                 case "log-report":

@@ -47,8 +47,16 @@ namespace GUILibrary.Tests
             Find<ToolStrip>(dialog, "toolStrip").Items["toolStripButtonFolderUp"].PerformClick();
             Assert.Equal("DISK1", lookIn.Text);
             Assert.Equal(new[] { "AREA1", "AREA2" }, Names());
+            list.FocusedItem = list.Items[1];
+            Find<Button>(dialog, "buttonOpen").PerformClick();
+            Assert.Equal("AREA2", lookIn.Text);
+            Assert.Equal(new[] { "SLEEVE" }, Names());
             lookIn.SelectedItem = "SUMMER";
             Assert.Equal(new[] { "JACKET" }, Names());
+            list.FocusedItem = list.Items[0];
+            Find<Button>(dialog, "buttonOpen").PerformClick();
+            Assert.Equal(DialogResult.OK, dialog.DialogResult);
+            Assert.Equal("JACKET", dialog.ItemName);
         }
 
         [Fact]
@@ -79,14 +87,18 @@ namespace GUILibrary.Tests
         [Fact]
         public void AColumnSortsAscendingThenDescending()
         {
+            System.IO.File.WriteAllText(System.IO.Path.Combine(storage, "disk/DISK1/AREA1/FRONT.20"), new string('x', 200));
+            System.IO.File.WriteAllText(System.IO.Path.Combine(storage, "disk/DISK1/AREA1/COLLAR.20"), new string('x', 9));
             Find<ComboBox>(dialog, "comboBoxLookIn").SelectedItem = "AREA1";
             Find<ComboBox>(dialog, "comboBoxFilesType").SelectedItem = "Piece";
             Raise(list, "OnColumnClick", new ColumnClickEventArgs(0));
-            Assert.Equal(new[] { "BACK", "FRONT" }, Names());
+            Assert.Equal(new[] { "BACK", "COLLAR", "FRONT" }, Names());
             Raise(list, "OnColumnClick", new ColumnClickEventArgs(0));
-            Assert.Equal(new[] { "FRONT", "BACK" }, Names());
+            Assert.Equal(new[] { "FRONT", "COLLAR", "BACK" }, Names());
             Raise(list, "OnColumnClick", new ColumnClickEventArgs(1));
-            Assert.Equal(new[] { "BACK", "FRONT" }, Names());
+            Assert.Equal(new[] { "COLLAR", "BACK", "FRONT" }, Names());
+            Raise(list, "OnColumnClick", new ColumnClickEventArgs(1));
+            Assert.Equal(new[] { "FRONT", "BACK", "COLLAR" }, Names());
         }
 
         public void Dispose()

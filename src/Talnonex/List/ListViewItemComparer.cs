@@ -13,7 +13,8 @@ namespace Talnonex.List
     }
 
     /// <summary>
-    /// Orders list view items by the text of one column, ascending or descending.
+    /// Orders list view items by the text of one column, ascending or descending; cells that are
+    /// both numbers are compared as numbers.
     /// </summary>
     public class ListViewItemComparer : IComparer
     {
@@ -28,7 +29,10 @@ namespace Talnonex.List
 
         public int Compare(object x, object y)
         {
-            int result = string.Compare(ColumnText((ListViewItem)x), ColumnText((ListViewItem)y));
+            string left = ColumnText((ListViewItem)x), right = ColumnText((ListViewItem)y);
+            double leftNumber, rightNumber;
+            int result = double.TryParse(left, out leftNumber) && double.TryParse(right, out rightNumber)
+                ? leftNumber.CompareTo(rightNumber) : string.Compare(left, right);
             return m_Order == SortOrder.Descending ? -result : result;
         }
 

@@ -44,6 +44,7 @@ namespace Talnonex.Windows.Forms
 
 		private string m_StorageArea;
 		private string m_StorageDevice;
+		private string m_ItemName;
 		#endregion
 
 		#region public variables			
@@ -58,6 +59,11 @@ namespace Talnonex.Windows.Forms
 		{
 			get{return this.m_StorageArea;}
 			set{this.m_StorageArea = value;}
+		}
+
+		public string ItemName
+		{
+			get{return this.m_ItemName;}
 		}
 		#endregion
 
@@ -731,7 +737,7 @@ namespace Talnonex.Windows.Forms
 
 		/// <summary>
 		/// When no item is focused, clicking the button only refreshes the listing with the current
-		/// filter.
+		/// filter. A focused area is opened; a focused item ends the dialog with OK.
 		/// </summary>
 		private void buttonOpen_Click(object sender, System.EventArgs e)
 		{
@@ -743,6 +749,15 @@ namespace Talnonex.Windows.Forms
 			if(this.listViewItems.FocusedItem == null) 
 			{
 				this.RefreshDataTypesListView();
+			}
+			else if(this.ListViewMode == (int) ListViewModes.StorageArea)
+			{
+				this.listViewItems_MouseDoubleClick(this.listViewItems, null);
+			}
+			else
+			{
+				this.m_ItemName = this.listViewItems.FocusedItem.Text;
+				this.DialogResult = DialogResult.OK;
 			}
 		}
 		#endregion
