@@ -33,6 +33,8 @@ namespace GUILibrary.Tests
             Assert.Equal("DISK1", lookIn.Text);
             Assert.Equal(new[] { "AREA1", "AREA2" }, Names());
             Assert.Equal("2 storage area(s)", Status());
+            lookIn.SelectedItem = "AREA2";
+            Assert.Equal(new[] { "AREA1", "AREA2" }, Names());
 
             list.FocusedItem = list.Items[0];
             Raise(list, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0));
@@ -57,6 +59,7 @@ namespace GUILibrary.Tests
             Find<Button>(dialog, "buttonOpen").PerformClick();
             Assert.Equal(DialogResult.OK, dialog.DialogResult);
             Assert.Equal("JACKET", dialog.ItemName);
+            Assert.Equal("SQL1", dialog.StorageDevice);
         }
 
         [Fact]

@@ -38,6 +38,11 @@ namespace GUILibrary.Tests
                 Assert.Equal("0.25", size.Text);
             }
             Assert.Equal("0.25", RegistryValue(@"Conversion\Options\DXF_OUT_Export", "PieceCharSize"));
+            Registry.SetValue(@"HKEY_CURRENT_USER\Software\Talnonex\Conversion\Options\DXF_OUT_Export", "PieceNotation", "Millimeters");
+            using (OptionsForm form = new OptionsForm(ConvertDirection.Export, null))
+                Assert.Equal(3, Find<System.Windows.Forms.TabControl>(form, "tabControlOptions").TabCount);
+            Assert.Equal("True", RegistryValue(@"Conversion\Options\AAMA_ASTM_Export", "checkBoxBlocks"));
+            Assert.Null(RegistryValue(@"Conversion\Options\DXF_OUT_Export", "PieceNotation"));
         }
     
         [Fact]
@@ -60,6 +65,12 @@ namespace GUILibrary.Tests
             Assert.Equal("NEW_", RegistryValue(@"Conversion\Options\ExampleHost\AAMA_ASTM_Import", "textBoxPrefix"));
             using (OptionsForm form = new OptionsForm(ConvertDirection.Import, ExampleHost.Program.Plugins))
                 Assert.Equal("DXF_Import", Find<System.Windows.Forms.TabControl>(form, "tabControlOptions").SelectedTab.Name);
+            using (OptionsForm form = new OptionsForm(ConvertDirection.Import, new ImportPluginBase[] { new ThrowingPlugin() }))
+            {
+                form.Show();
+                Find<Button>(form, "buttonOK").PerformClick();
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+            }
         }
 
         [Fact]

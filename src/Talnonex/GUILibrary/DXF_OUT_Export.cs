@@ -30,6 +30,7 @@ namespace Talnonex.GUILibrary
         private double[,] ConversionMatrix;
         private int LoadingPieceComboCounter;
         private double CurrentCoeficient;
+        private int ReferenceUnitIndex;
 
         private string PieceAnnotationTableStorage = string.Empty;
         private string PiecePlotParamStorage = string.Empty;
@@ -106,6 +107,7 @@ namespace Talnonex.GUILibrary
             // The matrix is indexed by position in units, so its rows and columns follow the
             // combo's item order. The DataSource below must stay this same array.
             ConversionMatrix = Utils.Conversion.CreateDataMatrix(units); //save a matrix with all convertion combinations
+            ReferenceUnitIndex = Array.FindIndex(units, u => u.Abbreviation == OptionsDefault.Default.PlotReferenceUnits);
 
             // DisplayMember and ValueMember are set before DataSource, so the binding uses
             // UnitName from the start.
@@ -189,11 +191,11 @@ namespace Talnonex.GUILibrary
             double lowerlimit = OptionsDefault.Default.PiecePlotCharacterSizeMin;
             double upperlimit = OptionsDefault.Default.PiecePlotCharacterSizeMax;
             // The minimum and maximum are stored in PlotReferenceUnits, so they are multiplied by
-            // the current coefficient whenever a different unit is selected.
+            // the factor from that unit whenever a different unit is selected.
             if (unit.Abbreviation != OptionsDefault.Default.PlotReferenceUnits)
             {
-                lowerlimit *= CurrentCoeficient;
-                upperlimit *= CurrentCoeficient;
+                lowerlimit *= ConversionMatrix[ReferenceUnitIndex, PieceNotation.SelectedIndex];
+                upperlimit *= ConversionMatrix[ReferenceUnitIndex, PieceNotation.SelectedIndex];
             }
 
             FormValidator.ValidateFormRealNumberInput(PieceCharSize, OptionsDefault.Default.CharacterSizeMask,
@@ -271,8 +273,8 @@ namespace Talnonex.GUILibrary
             // unit is shown, so the range the user sees matches the units in the text box.
             if (unit.Abbreviation != OptionsDefault.Default.PlotReferenceUnits)
             {
-                lowerlimit *= CurrentCoeficient;
-                upperlimit *= CurrentCoeficient;
+                lowerlimit *= ConversionMatrix[ReferenceUnitIndex, PieceNotation.SelectedIndex];
+                upperlimit *= ConversionMatrix[ReferenceUnitIndex, PieceNotation.SelectedIndex];
             }
 
             FormValidator.ValidateFormRealNumberInput(MarkerCharSize, OptionsDefault.Default.CharacterSizeMask,

@@ -373,9 +373,9 @@ namespace Talnonex.GUILibrary
                 {
                     this.tabPage1 = new Talnonex.TabControl.TabPageEx();
                     this.tabPage1.UseVisualStyleBackColor = true;
-                    AAMA_ASTM_Export etest1 = new AAMA_ASTM_Export();
                     // lastPageName names the registry area reset if building a page fails.
-                    lastPageName = etest1.Name;
+                    lastPageName = typeof(AAMA_ASTM_Export).Name;
+                    AAMA_ASTM_Export etest1 = new AAMA_ASTM_Export();
                     panel = etest1.Export;
                     panel.Location = new System.Drawing.Point(20, 15);
                     tabPage1.Controls.Add(panel);
@@ -385,8 +385,8 @@ namespace Talnonex.GUILibrary
 
                     this.tabPage1 = new Talnonex.TabControl.TabPageEx();
                     this.tabPage1.UseVisualStyleBackColor = true;
+                    lastPageName = typeof(DXF_OUT_Export).Name;
                     DXF_OUT_Export etest2 = new DXF_OUT_Export();
-                    lastPageName = etest1.Name;
                     panel = etest2.Export;
                     panel.Location = new System.Drawing.Point(20, 15);
                     tabPage1.Controls.Add(panel);
@@ -396,8 +396,8 @@ namespace Talnonex.GUILibrary
 
                     this.tabPage1 = new Talnonex.TabControl.TabPageEx();
                     this.tabPage1.UseVisualStyleBackColor = true;
+                    lastPageName = typeof(IGES_Export).Name;
                     IGES_Export etest3 = new IGES_Export();
-                    lastPageName = etest1.Name;
                     panel = etest3.Export;
                     panel.Location = new System.Drawing.Point(20, 15);
                     tabPage1.Controls.Add(panel);
@@ -409,9 +409,10 @@ namespace Talnonex.GUILibrary
                 {
                     System.Console.Write(ex.ToString());
                     AMRegistryKit.ResetRegistry(lastPageName);
-                    // Rebuilds after the reset; true stops the rebuild from saving the selection
-                    // of the failed control.
-                    LoadTabs(true);
+                    // Rebuilds once after the reset; true stops the rebuild from saving the
+                    // selection of the failed control, and from rebuilding again.
+                    if (!reLoad)
+                        LoadTabs(true);
                 }
                 string tabName = DCURegistryItems.DCUExportOptionsTab;
 
@@ -463,7 +464,7 @@ namespace Talnonex.GUILibrary
         {
             isClosingOnButton = true;
 
-            if (tabControlOptions != null)
+            if (tabControlOptions != null && tabControlOptions.TabCount > 0)
             {
                 // go throug all tabs and say cancel changes to corresponding plugin
                 if (IsGUIOptionsTab)
@@ -482,7 +483,7 @@ namespace Talnonex.GUILibrary
         {
             isClosingOnButton = true;
 
-            if (tabControlOptions != null)
+            if (tabControlOptions != null && tabControlOptions.TabCount > 0)
             {
                 // go throug all tabs and say save changes to corresponding plugin
                 if (IsGUIOptionsTab)
@@ -509,7 +510,7 @@ namespace Talnonex.GUILibrary
 
         private void OptionsForm_FormClosed(object sender, System.Windows.Forms.FormClosedEventArgs e)
         {
-            if (tabControlOptions != null)
+            if (tabControlOptions != null && tabControlOptions.TabCount > 0)
             {
                 if (!isClosingOnButton)
                 {

@@ -512,6 +512,8 @@ namespace Talnonex.GUILibrary
         private void Init(DataTable ResultsTable)
         {
             hitRow = -1;
+            if (logToolTip != null)
+                logToolTip.Dispose();
             logToolTip = new ToolTip();
             logToolTip.InitialDelay = 300;
 
@@ -997,9 +999,8 @@ namespace Talnonex.GUILibrary
         {
             if (tableResults == null)
                 return;
-            // Both checkboxes share this handler and flip the flag instead of reading Checked. The
-            // flag only follows a checkbox as long as the changes alternate.
-            ShowMessagesUp = !ShowMessagesUp;
+            // Both checkboxes share this handler; the flag follows the one that changed.
+            ShowMessagesUp = ((CheckBox)sender).Checked;
             Init(tableResults);
             // The table holds at least one row here, because Init only kept a non-empty table. The
             // first root is toggled after the rebuild.

@@ -36,6 +36,8 @@ namespace Talnonex.Windows.Forms
 		private ArrayList availableDrives;
 		private ArrayList fileTypes;
 		private ArrayList availableStorageDevices;
+		// The device of each database area path, so that the combo's area entries keep it.
+		private Hashtable sqlAreaDevices = new Hashtable();
 		private ArrayOfDataItem dataItems;
 		private int ListViewMode;
 
@@ -304,6 +306,7 @@ namespace Talnonex.Windows.Forms
 						foreach (string area in areas)
 						{
 							temp.Add(area);
+							sqlAreaDevices[area] = item;
 						}
 					}
 					catch(Exception e)
@@ -348,6 +351,7 @@ namespace Talnonex.Windows.Forms
 					if (SAI.SA != null || SAI.SD != null)
 					{
 						exit = true;
+						SAI.SD = (string) sqlAreaDevices[item];
 						// Duplicate paths, or prefixes shared by several paths, are added only
 						// once. The dictionary is keyed by the full partial path, for example
 						// "A#B".
@@ -604,7 +608,7 @@ namespace Talnonex.Windows.Forms
 
 			if (this.comboBoxFilesType.Text == Properties.Resource.SA)
 			{
-				this.RefreshDriveListView(Convert.ToString(this.comboBoxLookIn.SelectedItem));
+				this.RefreshDriveListView(storageDevice);
 				return;
 			}
 
