@@ -5,8 +5,8 @@ namespace Talnonex.GUILibrary
     public static class AMUtils
     {
         private const int FirstItemImage = 10;
-        private const int WarningImage = 27;
-        private const int ErrorImage = 28;
+        internal const int WarningImage = 27;
+        internal const int ErrorImage = 28;
 
         /// <summary>
         /// The image of a log row in the log's image list: a message's is the warning or the error

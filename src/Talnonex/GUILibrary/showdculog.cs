@@ -429,15 +429,15 @@ namespace Talnonex.GUILibrary
 
             DataTable table = DataTypes.CreateResultTable();
 
-            LogReport iv = Worker.Initialize(toc);
+            LogReport logReport = Worker.Initialize(toc);
 
             List<string> cache = new List<string>();
-            // This call fills iv from the report string. iv.Refresh must then run before wrapping
-            // it, so that GetLogData reads the filled data.
-            ConversionInterfaces.PCW.CreateReportResultTableFromString(report, iv, typeOfConversion, ref cache, false);
+            // This call fills logReport from the report string. logReport.Refresh must then run
+            // before wrapping it, so that GetLogData reads the filled data.
+            ConversionInterfaces.PCW.CreateReportResultTableFromString(report, logReport, typeOfConversion, ref cache, false);
 
-            iv.Refresh();
-            _NETLogReport log = new _NETLogReport(iv);
+            logReport.Refresh();
+            _NETLogReport log = new _NETLogReport(logReport);
 
             Worker.GetLogData(log, table, String.Empty, 0, null, false, 0, ConvertDirection.cdExport);
 
@@ -457,7 +457,7 @@ namespace Talnonex.GUILibrary
             this.Title = Talnonex.Properties.Resource.ExportResults;
         }
 
-        public ShowDCULog(_NET_LogReport iv)
+        public ShowDCULog(_NET_LogReport logReport)
         {
             Application.EnableVisualStyles();
             Application.DoEvents();
@@ -471,7 +471,7 @@ namespace Talnonex.GUILibrary
 
             DataTable table = DataTypes.CreateResultTable();
 
-            Worker.GetLogImportData(iv.logItems, iv.itemCount, table, String.Empty, 0, null, false, 0);
+            Worker.GetLogImportData(logReport.logItems, logReport.itemCount, table, String.Empty, 0, null, false, 0);
 
             // With no rows, Init is never called and the form is closed. The title is still set
             // afterwards.
@@ -536,10 +536,10 @@ namespace Talnonex.GUILibrary
                 totalRuleCount, convertedOkRuleCount,
                 totalTalnonexMResult, convertedOkTalnonexMResult;
 
-            GetConversionCounts(out totalStyleCount, out convertedOkStyleCount, (ItemTypes)ItemTypes.Style);
-            GetConversionCounts(out totalModelCount, out convertedOkModelCount, (ItemTypes)ItemTypes.Model);
-            GetConversionCounts(out totalPieceCount, out convertedOkPieceCount, (ItemTypes)ItemTypes.Piece);
-            GetConversionCounts(out totalRuleCount, out convertedOkRuleCount, (ItemTypes)ItemTypes.RuleTable);
+            GetConversionCounts(out totalStyleCount, out convertedOkStyleCount, ItemTypes.Style);
+            GetConversionCounts(out totalModelCount, out convertedOkModelCount, ItemTypes.Model);
+            GetConversionCounts(out totalPieceCount, out convertedOkPieceCount, ItemTypes.Piece);
+            GetConversionCounts(out totalRuleCount, out convertedOkRuleCount, ItemTypes.RuleTable);
             GetConversionCounts(out totalTalnonexMResult, out convertedOkTalnonexMResult, ItemTypes.TalnonexFormat);
 
 
@@ -621,14 +621,13 @@ namespace Talnonex.GUILibrary
             column2.Width = 60;
             tableStyleResults.GridColumnStyles.Add(column2);
 
-            // Images 28 and 27 of imageListTree are taken by position. The image list must keep at
-            // least 29 entries.
-            DataGridTextBoxColumnWithIconHeader column3 = new DataGridTextBoxColumnWithIconHeader(Talnonex.Properties.Resource.ErrorsHeader, imageListTree.Images[28]);
+            // The error and warning images of imageListTree are taken by position.
+            DataGridTextBoxColumnWithIconHeader column3 = new DataGridTextBoxColumnWithIconHeader(Talnonex.Properties.Resource.ErrorsHeader, imageListTree.Images[AMUtils.ErrorImage]);
             column3.MappingName = "errors";
             column3.Width = 60;
             tableStyleResults.GridColumnStyles.Add(column3);
 
-            DataGridTextBoxColumnWithIconHeader column4 = new DataGridTextBoxColumnWithIconHeader(Talnonex.Properties.Resource.WarningsHeader, imageListTree.Images[27]);
+            DataGridTextBoxColumnWithIconHeader column4 = new DataGridTextBoxColumnWithIconHeader(Talnonex.Properties.Resource.WarningsHeader, imageListTree.Images[AMUtils.WarningImage]);
             column4.MappingName = "warnings";
             column4.Width = 60;
             tableStyleResults.GridColumnStyles.Add(column4);
@@ -677,37 +676,37 @@ namespace Talnonex.GUILibrary
             tableStyleResults.GridColumnStyles.Add(column11);
 
             DataGridTextBoxColumn column12 = new DataGridTextBoxColumn();
-            column12.HeaderText = tableResults.Columns["ParentID"].ColumnName; ;
+            column12.HeaderText = tableResults.Columns["ParentID"].ColumnName;
             column12.MappingName = tableResults.Columns["ParentID"].ColumnName;
             column12.Width = 0;
             tableStyleResults.GridColumnStyles.Add(column12);
 
             DataGridTextBoxColumn column13 = new DataGridTextBoxColumn();
-            column13.HeaderText = tableResults.Columns["ID"].ColumnName; ;
+            column13.HeaderText = tableResults.Columns["ID"].ColumnName;
             column13.MappingName = tableResults.Columns["ID"].ColumnName;
             column13.Width = 0;
             tableStyleResults.GridColumnStyles.Add(column13);
 
             DataGridTextBoxColumn column14 = new DataGridTextBoxColumn();
-            column14.HeaderText = tableResults.Columns["itemType"].ColumnName; ;
+            column14.HeaderText = tableResults.Columns["itemType"].ColumnName;
             column14.MappingName = tableResults.Columns["itemType"].ColumnName;
             column14.Width = 0;
             tableStyleResults.GridColumnStyles.Add(column14);
 
             DataGridTextBoxColumn column15 = new DataGridTextBoxColumn();
-            column15.HeaderText = tableResults.Columns["Status"].ColumnName; ;
+            column15.HeaderText = tableResults.Columns["Status"].ColumnName;
             column15.MappingName = tableResults.Columns["Status"].ColumnName;
             column15.Width = 0;
             tableStyleResults.GridColumnStyles.Add(column15);
 
             DataGridTextBoxColumn column16 = new DataGridTextBoxColumn();
-            column16.HeaderText = tableResults.Columns["LastItem"].ColumnName; ;
+            column16.HeaderText = tableResults.Columns["LastItem"].ColumnName;
             column16.MappingName = tableResults.Columns["LastItem"].ColumnName;
             column16.Width = 0;
             tableStyleResults.GridColumnStyles.Add(column16);
 
             DataGridTextBoxColumn column17 = new DataGridTextBoxColumn();
-            column17.HeaderText = tableResults.Columns["imageIndex"].ColumnName; ;
+            column17.HeaderText = tableResults.Columns["imageIndex"].ColumnName;
             column17.MappingName = tableResults.Columns["imageIndex"].ColumnName;
             column17.Width = 0;
             tableStyleResults.GridColumnStyles.Add(column17);
@@ -747,20 +746,19 @@ namespace Talnonex.GUILibrary
             // image. For example, an expanded row at level 2 with image 12 gives {2, 1, 12}. A
             // collapsed last item gives {2, 6, 12}.
             int[] imageIndexes = new int[3];
-            // Grid column indexes follow the order in which CreateDataGrid adds the column styles:
-            // 5 is Expanded, 6 is Level, 16 is LastItem and 17 is imageIndex. Adding, removing or
-            // reordering a column there shifts these indexes.
-            if (Convert.ToBoolean(dataGridShowResults[row, 5]))
-                imageIndexes[1] = 1;
+            // Grid column indexes follow DataGridResultsColumns, the order in which CreateDataGrid
+            // adds the column styles. Adding, removing or reordering a column there shifts them.
+            if (Convert.ToBoolean(dataGridShowResults[row, (int)DataGridResultsColumns.Expanded]))
+                imageIndexes[(int)IconColumnType.Expanded] = 1;
             else
-                imageIndexes[1] = 0;
-            imageIndexes[0] = Convert.ToInt16(dataGridShowResults[row, 6]);
-            imageIndexes[2] = Convert.ToInt16(dataGridShowResults[row, 17]);
+                imageIndexes[(int)IconColumnType.Expanded] = 0;
+            imageIndexes[(int)IconColumnType.Level] = Convert.ToInt16(dataGridShowResults[row, (int)DataGridResultsColumns.Level]);
+            imageIndexes[(int)IconColumnType.Result] = Convert.ToInt16(dataGridShowResults[row, (int)DataGridResultsColumns.ImageIndex]);
 
             // The LastItem check runs after the expanded check, so a last item always gets 6 in
             // slot 1, whatever its expanded state.
-            if (Convert.ToBoolean(dataGridShowResults[row, 16]))
-                imageIndexes[1] = 6;
+            if (Convert.ToBoolean(dataGridShowResults[row, (int)DataGridResultsColumns.LastItem]))
+                imageIndexes[(int)IconColumnType.Expanded] = 6;
             return imageIndexes;
         }
 
@@ -773,7 +771,7 @@ namespace Talnonex.GUILibrary
             if ((hti.Type == DataGrid.HitTestType.Cell) && (hti.Column == 0))
             {
                 //find the rows in the table with the matching index
-                string selectExpr = "ID = " + Convert.ToInt16(dataGridShowResults[hti.Row, 13]);
+                string selectExpr = "ID = " + Convert.ToInt16(dataGridShowResults[hti.Row, (int)DataGridResultsColumns.ID]);
                 DataRow[] rows = tableResults.Select(selectExpr);
                 foreach (DataRow row in rows)
                 {
@@ -862,11 +860,10 @@ namespace Talnonex.GUILibrary
         {
             try
             {
-                DataGrid dataGrid1 = dataGridShowResults;
-                if (dataGrid1.DataSource == null)
+                if (dataGridShowResults.DataSource == null)
                     return;
-                System.Windows.Forms.DataGrid.HitTestInfo hti = dataGrid1.HitTest(new Point(e.X, e.Y));
-                System.Windows.Forms.BindingManagerBase bmGrid; bmGrid = this.BindingContext[dataGrid1.DataSource, dataGrid1.DataMember];
+                System.Windows.Forms.DataGrid.HitTestInfo hti = dataGridShowResults.HitTest(new Point(e.X, e.Y));
+                System.Windows.Forms.BindingManagerBase bmGrid = this.BindingContext[dataGridShowResults.DataSource, dataGridShowResults.DataMember];
                 // The bounds check on bmGrid.Count skips the empty space below the last row.
                 // HitTest reports a row index there that has no data.
                 if (hti.Row < bmGrid.Count)
@@ -879,17 +876,16 @@ namespace Talnonex.GUILibrary
                             if (logToolTip != null && logToolTip.Active)
                                 logToolTip.Active = false;
                             string tempToolTip = string.Empty;
-                            // The test reads column 6 (Level) and compares it with
+                            // The test reads the Level column and compares it with
                             // MessageTypes.WarningMessage. Only rows where these match get a
                             // tooltip.
-                            if (Convert.ToInt16(dataGridShowResults[hti.Row, 6]) == (int)MessageTypes.WarningMessage)
+                            if (Convert.ToInt16(dataGridShowResults[hti.Row, (int)DataGridResultsColumns.Level]) == (int)MessageTypes.WarningMessage)
                             {
                                 // The tooltip text comes from the row above the hovered one, using
-                                // columns 9 (fullPath), 10 (Destination) and 8 (filterText). If
-                                // hti.Row is 0, index -1 is read, and the exception is caught
-                                // below.
-                                tempToolTip = string.Format(Talnonex.Properties.Resource.ToolTip, Convert.ToString(dataGridShowResults[hti.Row - 1, 9]),
-                                            Convert.ToString(dataGridShowResults[hti.Row - 1, 10]), Convert.ToString(dataGridShowResults[hti.Row - 1, 8]));
+                                // its fullPath, Destination and filterText columns. If hti.Row is
+                                // 0, index -1 is read, and the exception is caught below.
+                                tempToolTip = string.Format(Talnonex.Properties.Resource.ToolTip, Convert.ToString(dataGridShowResults[hti.Row - 1, (int)DataGridResultsColumns.fullPath]),
+                                            Convert.ToString(dataGridShowResults[hti.Row - 1, (int)DataGridResultsColumns.Destination]), Convert.ToString(dataGridShowResults[hti.Row - 1, (int)DataGridResultsColumns.filter]));
                                 tempToolTip = XMLUtils.RemoveAutoProtection(tempToolTip);
                                 if (!string.IsNullOrEmpty(tempToolTip))
                                 {
