@@ -267,11 +267,11 @@ namespace Talnonex.GUILibrary
             switch (page)
             {
                 case OptionPage.AAMA_ASTM_Export:
-                    return new AAMA_ASTM_Export() as Options.GUIOptions;
+                    return new AAMA_ASTM_Export();
                 case OptionPage.DXF_OUT_Export:
-                    return new DXF_OUT_Export() as Options.GUIOptions;
+                    return new DXF_OUT_Export();
                 case OptionPage.IGES_Export:
-                    return new IGES_Export() as Options.GUIOptions;
+                    return new IGES_Export();
                 default:
                     throw new System.Exception("Invalide parameter - Option Page");
             }
@@ -306,7 +306,6 @@ namespace Talnonex.GUILibrary
             // recreate tabs
             UserControl panel;
             string lastPageName = string.Empty;
-            ConversionInterfaces.ImportPluginBase plugin;
 
             //// For import, create an entry for each plugin.
             if (m_Direction == ConvertDirection.Import)
@@ -317,9 +316,8 @@ namespace Talnonex.GUILibrary
 
                 if (m_pluginInstances != null)
                 {
-                    foreach (ConversionInterfaces.ImportPluginBase plugin1 in m_pluginInstances)
+                    foreach (ConversionInterfaces.ImportPluginBase plugin in m_pluginInstances)
                     {
-                        plugin = plugin1;
                         try
                         {
                             this.tabPage1 = new Talnonex.TabControl.TabPageEx();
@@ -375,8 +373,8 @@ namespace Talnonex.GUILibrary
                     this.tabPage1.UseVisualStyleBackColor = true;
                     // lastPageName names the registry area reset if building a page fails.
                     lastPageName = typeof(AAMA_ASTM_Export).Name;
-                    AAMA_ASTM_Export etest1 = new AAMA_ASTM_Export();
-                    panel = etest1.Export;
+                    AAMA_ASTM_Export aamaPage = new AAMA_ASTM_Export();
+                    panel = aamaPage.Export;
                     panel.Location = new System.Drawing.Point(20, 15);
                     tabPage1.Controls.Add(panel);
                     tabPage1.Text = panel.AccessibleName;
@@ -386,8 +384,8 @@ namespace Talnonex.GUILibrary
                     this.tabPage1 = new Talnonex.TabControl.TabPageEx();
                     this.tabPage1.UseVisualStyleBackColor = true;
                     lastPageName = typeof(DXF_OUT_Export).Name;
-                    DXF_OUT_Export etest2 = new DXF_OUT_Export();
-                    panel = etest2.Export;
+                    DXF_OUT_Export dxfPage = new DXF_OUT_Export();
+                    panel = dxfPage.Export;
                     panel.Location = new System.Drawing.Point(20, 15);
                     tabPage1.Controls.Add(panel);
                     tabPage1.Text = panel.AccessibleName;
@@ -397,8 +395,8 @@ namespace Talnonex.GUILibrary
                     this.tabPage1 = new Talnonex.TabControl.TabPageEx();
                     this.tabPage1.UseVisualStyleBackColor = true;
                     lastPageName = typeof(IGES_Export).Name;
-                    IGES_Export etest3 = new IGES_Export();
-                    panel = etest3.Export;
+                    IGES_Export igesPage = new IGES_Export();
+                    panel = igesPage.Export;
                     panel.Location = new System.Drawing.Point(20, 15);
                     tabPage1.Controls.Add(panel);
                     tabPage1.Text = panel.AccessibleName;
