@@ -127,35 +127,26 @@ namespace Talnonex.Windows.Forms
 		/// </summary>
 		private void FillFileTypesCombo()
 		{
-			FileTypeStruct tmp;
-
 			// Digitizer Data
-			tmp = new FileTypeStruct(27,2,Properties.Resource.DigitizeData);
-			fileTypes.Add(tmp);
+			fileTypes.Add(new FileTypeStruct(27,2,Properties.Resource.DigitizeData));
 
 			// Model
-			tmp = new FileTypeStruct(12,3,Properties.Resource.Model);
-			fileTypes.Add(tmp);
+			fileTypes.Add(new FileTypeStruct(12,3,Properties.Resource.Model));
 
 			// Piece
-			tmp = new FileTypeStruct(20,4,Properties.Resource.Piece);
-			fileTypes.Add(tmp);
+			fileTypes.Add(new FileTypeStruct(20,4,Properties.Resource.Piece));
 
 			// PieceList
-			tmp = new FileTypeStruct(21,5,Properties.Resource.PieceList);
-			fileTypes.Add(tmp);
+			fileTypes.Add(new FileTypeStruct(21,5,Properties.Resource.PieceList));
 
-			// Style
-			tmp = new FileTypeStruct(23,6,Properties.Resource.RuleTable);
-			fileTypes.Add(tmp);  
+			// Rule Table
+			fileTypes.Add(new FileTypeStruct(23,6,Properties.Resource.RuleTable));
 
 			// Notch Table 
-			tmp = new FileTypeStruct(17, 7, Properties.Resource.NotchTable);
-			fileTypes.Add(tmp);
+			fileTypes.Add(new FileTypeStruct(17, 7, Properties.Resource.NotchTable));
 
 			// Storage Areas
-			tmp = new FileTypeStruct(28,8,Properties.Resource.SA);
-			fileTypes.Add(tmp);
+			fileTypes.Add(new FileTypeStruct(28,8,Properties.Resource.SA));
 		}
 
 		public void initFileTypesCombo()
@@ -284,29 +275,29 @@ namespace Talnonex.Windows.Forms
 				}
 			}
 
-			diskDevices = StorageAreas.GetSQLDevices();
+			StringCollection sqlDevices = StorageAreas.GetSQLDevices();
 			// Database areas from all devices are gathered first, so that FillComboWithSqlData can
 			// build one tree from them.
-			ArrayList temp = new ArrayList();
-			if (diskDevices != null)
+			ArrayList sqlAreas = new ArrayList();
+			if (sqlDevices != null)
 			{
-				foreach (string item in diskDevices)
+				foreach (string sqlDevice in sqlDevices)
 				{
 					try
 					{
-						SAI = new StorageAreaInfo(item,
+						SAI = new StorageAreaInfo(sqlDevice,
 							string.Empty,
 							(int) AreaDeviceTypes.None,
 							0,
 							"Disk.ico");
 						this.availableDrives.Add(SAI);
 
-						StringCollection areas = StorageAreas.GetSQLAreasForDevice(item);
+						StringCollection areas = StorageAreas.GetSQLAreasForDevice(sqlDevice);
 
 						foreach (string area in areas)
 						{
-							temp.Add(area);
-							sqlAreaDevices[area] = item;
+							sqlAreas.Add(area);
+							sqlAreaDevices[area] = sqlDevice;
 						}
 					}
 					catch(Exception e)
@@ -314,7 +305,7 @@ namespace Talnonex.Windows.Forms
 						Console.WriteLine(e.Message);				
 					}
 				}
-				FillComboWithSqlData(temp);
+				FillComboWithSqlData(sqlAreas);
 			}
 		}
 		
@@ -323,15 +314,15 @@ namespace Talnonex.Windows.Forms
 		/// pass. It saves the tree as XML, then reads it back in document order. That order puts
 		/// each parent ahead of its children in availableDrives, and so in the combo.
 		/// </summary>
-		private void FillComboWithSqlData(ArrayList tempList)
+		private void FillComboWithSqlData(ArrayList sqlAreas)
 		{
-			if (tempList== null)
+			if (sqlAreas== null)
 			{
 				return;
 			}
 
 			Hashtable hash = new Hashtable();
-			bool exit = true;
+			bool moreLevels = true;
 			int level = 0;
 
 			StorageAreaInfo SAI;
@@ -342,65 +333,58 @@ namespace Talnonex.Windows.Forms
 			// Each pass handles segment number "level" of every path. The loop stops after a pass
 			// in which no path had that many segments, because getPartialName then returns an info
 			// with both SA and SD null.
-			while (exit)
+			while (moreLevels)
 			{
-				exit = false;
-				foreach(string item in tempList)
+				moreLevels = false;
+				foreach(string item in sqlAreas)
 				{
 					SAI = this.getPartialName(item, level);
 					if (SAI.SA != null || SAI.SD != null)
 					{
-						exit = true;
+						moreLevels = true;
 						SAI.SD = (string) sqlAreaDevices[item];
 						// Duplicate paths, or prefixes shared by several paths, are added only
 						// once. The dictionary is keyed by the full partial path, for example
 						// "A#B".
 						if (hash.ContainsKey(SAI.fullName)) continue;
 						{
-							XmlElement element1;
-							XmlElement element2;
+							XmlElement parentElement;
+							XmlElement folderElement;
 							// Hashtable returns null for a missing key. A top-level segment has an
 							// empty parent name, so it always starts a new StorageArea element.
-							element1 = hash[SAI.parentName] as XmlElement;
+							parentElement = hash[SAI.parentName] as XmlElement;
 
-							if (element1 == null)
+							if (parentElement == null)
 							{
 								if (SAI.Level -1 == level)
 								{
-									element1 =  doc.CreateElement(storageArea);
-									hash.Add(SAI.SA, element1);
+									parentElement =  doc.CreateElement(storageArea);
+									hash.Add(SAI.SA, parentElement);
 								}
 								else
 								{
-									element1 = doc.CreateElement(storageArea);
-									hash.Add(SAI.Name, element1);
+									parentElement = doc.CreateElement(storageArea);
+									hash.Add(SAI.Name, parentElement);
 								}
-								element1.SetAttribute("SA", SAI.SA);
-								element1.SetAttribute("SD", SAI.SD);
-								element1.SetAttribute("Type", "1");
-								element1.SetAttribute("Level", Convert.ToString(SAI.Level));
-								element1.SetAttribute("Icon", "Folder.ico");
-								doc.DocumentElement.AppendChild(element1);
+								parentElement.SetAttribute("SA", SAI.SA);
+								parentElement.SetAttribute("SD", SAI.SD);
+								parentElement.SetAttribute("Type", "1");
+								parentElement.SetAttribute("Level", Convert.ToString(SAI.Level));
+								parentElement.SetAttribute("Icon", "Folder.ico");
+								doc.DocumentElement.AppendChild(parentElement);
 							}
 							else
 							{
-								if (SAI.Level -1 == level)
-								{
-									element2 = doc.CreateElement(folder);
-								}
-								else
-								{
-									element2 = doc.CreateElement(folder);
-								}
-								element2.SetAttribute("SA", SAI.SA);
-								element2.SetAttribute("SD", SAI.SD);
-								element2.SetAttribute("Type", "2");
-								element2.SetAttribute("Level", Convert.ToString(SAI.Level));
-								element2.SetAttribute("Icon", "SQLFolder.ico");
-								element1.AppendChild(element2);
+								folderElement = doc.CreateElement(folder);
+								folderElement.SetAttribute("SA", SAI.SA);
+								folderElement.SetAttribute("SD", SAI.SD);
+								folderElement.SetAttribute("Type", "2");
+								folderElement.SetAttribute("Level", Convert.ToString(SAI.Level));
+								folderElement.SetAttribute("Icon", "SQLFolder.ico");
+								parentElement.AppendChild(folderElement);
 								// Registered under its full path so the next level can find this
 								// element as its parent.
-								hash.Add(SAI.fullName, element2);
+								hash.Add(SAI.fullName, folderElement);
 							}
 						}
 					} 
@@ -425,7 +409,7 @@ namespace Talnonex.Windows.Forms
 						Console.WriteLine("NodeType: {0} NodeName: {1}", reader.NodeType, reader.Name);
 						// Type and Level were written as numeric strings above, so they convert
 						// back to the same values.
-						aInfo = new StorageAreaInfo(reader.GetAttribute("SD"), reader.GetAttribute("SA"), (int) Convert.ToInt16(reader.GetAttribute("Type")), (int) Convert.ToInt16(reader.GetAttribute("Level")), reader.GetAttribute("Icon"));
+						aInfo = new StorageAreaInfo(reader.GetAttribute("SD"), reader.GetAttribute("SA"), Convert.ToInt16(reader.GetAttribute("Type")), Convert.ToInt16(reader.GetAttribute("Level")), reader.GetAttribute("Icon"));
 						availableDrives.Add(aInfo);
 					}
 				}
@@ -443,36 +427,36 @@ namespace Talnonex.Windows.Forms
 		public StorageAreaInfo getPartialName(string item, int level)
 		{
 			StorageAreaInfo retVal = new StorageAreaInfo();
-			string[] temp = item.Split(defaultSeparator);
-			if (temp.Length-1 >= level) 
+			string[] segments = item.Split(defaultSeparator);
+			if (segments.Length-1 >= level) 
 			{
 				
-				System.Text.StringBuilder str = new System.Text.StringBuilder();
+				System.Text.StringBuilder prefix = new System.Text.StringBuilder();
 				// Collects the first "level" segments, each followed by the separator. The
 				// trailing separator is cut off below with ToString(0, Length - 1).
 				for (int i = 0; i <= level -1; i++)
 				{
-					str.Append(temp[i]);
-					str.Append(defaultSeparator);
+					prefix.Append(segments[i]);
+					prefix.Append(defaultSeparator);
 				}
-				if (str.Length > 0)
+				if (prefix.Length > 0)
 				{
 					retVal = new StorageAreaInfo(
 						string.Empty, 
-						temp[level],
+						segments[level],
 						(int) AreaDeviceTypes.Directory,
-						temp.Length,
-						str.ToString(0, str.Length -1) + defaultSeparator + temp[level],
-						str.ToString(0, str.Length -1));
+						segments.Length,
+						prefix.ToString(0, prefix.Length -1) + defaultSeparator + segments[level],
+						prefix.ToString(0, prefix.Length -1));
 				}
 				else
 				{
 					retVal = new StorageAreaInfo(
 						string.Empty,
-						temp[level],
+						segments[level],
 						(int) AreaDeviceTypes.None,
-						temp.Length,
-						temp[level],
+						segments.Length,
+						segments[level],
 						string.Empty);
 				}
 			   return retVal;
@@ -585,17 +569,15 @@ namespace Talnonex.Windows.Forms
 			}
 
 			int retval = -1;
-			string revised = this.comboBoxFilesType.Text.ToLower();
 			StorageAreaInfo SAInfo = (StorageAreaInfo) this.availableDrives[this.comboBoxLookIn.SelectedIndex];
 
 			string icon = SAInfo.Icon;
-			StorageAreaInfo SARecord = (StorageAreaInfo) this.availableDrives[this.comboBoxLookIn.SelectedIndex];
-			string storageArea = SARecord.SA;
-			string storageDevice = ((StorageAreaInfo) this.availableDrives[this.comboBoxLookIn.SelectedIndex]).SD;
+			string storageArea = SAInfo.SA;
+			string storageDevice = SAInfo.SD;
 
 			FileTypeStruct fts = (FileTypeStruct) this.fileTypes[this.comboBoxFilesType.SelectedIndex];
 			int fileType = fts.FileType;
-			int iconType = ((FileTypeStruct) this.fileTypes[this.comboBoxFilesType.SelectedIndex]).IconType;
+			int iconType = fts.IconType;
 
 			if (string.IsNullOrEmpty(storageArea) || string.IsNullOrEmpty(this.m_StorageArea))
 			{
@@ -702,7 +684,7 @@ namespace Talnonex.Windows.Forms
 			ListView tempListView = (ListView) sender;
 			// Double-clicking only has an effect on the storage area list. It opens the clicked
 			// area under the current device.
-			if((int) this.ListViewMode == (int) ListViewModes.StorageArea)
+			if(this.ListViewMode == (int) ListViewModes.StorageArea)
 			{
 				this.StorageArea = tempListView.FocusedItem.Text;
 				this.StorageDevice = ((StorageAreaInfo) this.availableDrives[this.comboBoxLookIn.SelectedIndex]).SD;
@@ -717,13 +699,11 @@ namespace Talnonex.Windows.Forms
 		/// </summary>
 		private void toolStripButtonFolderUp_Click(object sender, System.EventArgs e)
 		{
-			string temp;
 			StorageAreaInfo SAInfo = (StorageAreaInfo) this.availableDrives[this.comboBoxLookIn.SelectedIndex];
-			temp = SAInfo.SA;
-			if (!string.IsNullOrEmpty(temp))
+			if (!string.IsNullOrEmpty(SAInfo.SA))
 			{
 				this.StorageArea = string.Empty;
-				this.comboBoxLookIn.SelectedItem = ((StorageAreaInfo) this.availableDrives[this.comboBoxLookIn.SelectedIndex]).SD;
+				this.comboBoxLookIn.SelectedItem = SAInfo.SD;
 				this.RefreshDataTypesListView();
 				this.toolStripButtonFolderUp.Enabled = false;
 			}
