@@ -86,23 +86,18 @@ namespace Talnonex.AccuMarkUtils
         }
 
         /// <summary>
-        /// The folder of an area: of a disk or SQL device, or, with no device, the first SQL area
-        /// so named. Null when there is none.
+        /// The folder of an area of a disk or SQL device; an SQL area is found by its path or its
+        /// own name. Null when there is none.
         /// </summary>
         public static string AreaFolder(string device, string area)
         {
-            if (string.IsNullOrEmpty(area))
+            if (string.IsNullOrEmpty(device) || string.IsNullOrEmpty(area))
                 return null;
-            if (!string.IsNullOrEmpty(device) && GetDiskDevices().Contains(device))
+            if (GetDiskDevices().Contains(device))
                 return Path.Combine(Root, "disk", device, area);
-            foreach (string sqlDevice in GetSQLDevices())
-            {
-                if (!string.IsNullOrEmpty(device) && device != sqlDevice)
-                    continue;
-                foreach (string path in GetSQLAreasForDevice(sqlDevice))
-                    if (path == area || path.Split('#').Last() == area)
-                        return Path.Combine(Root, "sql", sqlDevice, path.Replace('#', Path.DirectorySeparatorChar));
-            }
+            foreach (string path in GetSQLAreasForDevice(device))
+                if (path == area || path.Split('#').Last() == area)
+                    return Path.Combine(Root, "sql", device, path.Replace('#', Path.DirectorySeparatorChar));
             return null;
         }
 
